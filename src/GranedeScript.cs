@@ -1,0 +1,22 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class GranedeScript : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        // Pushes the grenade along world negative forward once, at spawn.
+        GetComponent<Rigidbody>().AddForce(-Vector3.fwd * 600);
+        StartCoroutine(DestroyNade());
+    }
+
+    IEnumerator DestroyNade()
+    {
+        yield return new WaitForSeconds(1.75f);
+        // Enlarges the collider just before destruction.
+        GetComponent<BoxCollider>().size = new Vector3(4, 4, 4);
+        Destroy(this.gameObject);
+    }
+}
