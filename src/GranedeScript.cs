@@ -15,8 +15,8 @@ public class GranedeScript : MonoBehaviour
     IEnumerator DestroyNade()
     {
         yield return new WaitForSeconds(1.75f);
-        // Enlarges the collider just before destruction.
+        // Enlarges the collider for 0.2 seconds before destruction, so physics sees the blast.
         GetComponent<BoxCollider>().size = new Vector3(4, 4, 4);
-        Destroy(this.gameObject);
+        Destroy(this.gameObject, 0.2f);
     }
 }

@@ -76,7 +76,12 @@ public class PlayerAbilites : MonoBehaviour
                     GetComponent<PlayerHealth>().regen = 100;
                     FcooldownTimer = Fcooldown;
                     FupTime = 30;
-                    usedF = true;
+                    // One countdown at a time: a running one takes up the new FupTime.
+                    if (!usedF)
+                    {
+                        usedF = true;
+                        StartCoroutine(ResetUlt());
+                    }
                 }
 
             }
@@ -96,7 +101,6 @@ public class PlayerAbilites : MonoBehaviour
         if(FcooldownTimer >= 0)
         {
             FcooldownTimer -= Time.deltaTime;
-            StartCoroutine(ResetUlt());
         }
 
         if(FupTime < 0)
@@ -122,9 +126,10 @@ public class PlayerAbilites : MonoBehaviour
     {
         while(FupTime > 0 && usedF == true)
         {
-           yield return new WaitForSeconds(0.1f);
+           yield return null;
            FupTime -= Time.deltaTime;
         }
+        usedF = false;
       
     }
 }

@@ -50,8 +50,7 @@ public class ZOMBOII_Script : MonoBehaviour
             }else if (TargetObj != null && !IsDead)
             {
                 TargetAquired = true;
-                // TargetDist is only refreshed in the chase state, so melee holds until a later
-                // chase frame measures again.
+                // TargetDist is refreshed in the chase and melee states.
                 if (TargetDist <= 4.5f && TargetAquired)
                 {
                     transform.LookAt(TargetObj.transform.position);
@@ -75,6 +74,7 @@ public class ZOMBOII_Script : MonoBehaviour
         if (State == 1)
         {
             anim.SetInteger("State", 1);
+            agent.isStopped = false;
             agent.SetDestination(TargetObj.transform.position);
             agent.speed = 3.5f;
             TargetDist = Vector3.Distance(transform.position, TargetObj.transform.position);
@@ -84,6 +84,7 @@ public class ZOMBOII_Script : MonoBehaviour
             anim.SetInteger("State", 2);
             // Stopping the agent keeps the zombie in place while the melee animation plays.
             agent.isStopped = true;
+            TargetDist = Vector3.Distance(transform.position, TargetObj.transform.position);
         }
         if (State == 3)
         {
@@ -99,7 +100,7 @@ public class ZOMBOII_Script : MonoBehaviour
             print("Bullet Detected");
             // Starting from Health 2, the second bullet brings it to 0 and kills the zombie.
             Health -= 1;
-            if (Health <= 0)
+            if (Health <= 0 && !IsDead)
             {
                 print("FOKIN Zombie DEAD");
                 TheParr = bullet.GetComponent<NewBullet_Script>().TheParent;

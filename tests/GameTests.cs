@@ -67,6 +67,8 @@ public class GameTests
         Assert.Equal(1f, Animated(player, "Walking"));
         Assert.Equal(true, Animated(player, "Fire"));
         Assert.Equal(1, (player.transform.rotation * Vector3.forward).x, 0.01);
+        Do("move 0 1", "wait 0.02");
+        Assert.Equal(1f, Animated(player, "Walking"));
         Do("move 0.05 0", "fire off", "wait 0.02");
         Assert.Equal(false, Animated(player, "Move"));
         Assert.Equal(false, Animated(player, "Fire"));
@@ -129,8 +131,14 @@ public class GameTests
         Do("key F");
         Assert.Equal(7, health.regen);
         Do("wait 5", "key Q");
-        Assert.Equal(1, health.regen);
+        Assert.Equal(7, health.regen);      // the burst lasts 30 s
         Assert.Equal(2, Count("Trap(Clone)"));
+        Do("wait 5", "key F");              // a new burst counts its 30 s anew
+        health.regen = 7;
+        Do("wait 29.8");
+        Assert.Equal(7, health.regen);
+        Do("wait 0.3");
+        Assert.Equal(1, health.regen);
     }
 
     [Fact]
@@ -155,8 +163,11 @@ public class GameTests
         Do("wait 0.12");
         Assert.Equal(4, trap.radius);
         Do("wait 0.2");
-        Assert.True(trap == null && grenade == null);
-        Assert.Equal(4, grenade.GetComponent<BoxCollider>().size.x);
+        Assert.True(trap == null);
+        Assert.Equal(4, grenade.GetComponent<BoxCollider>().size.x);    // the blast stands for 0.2 s
+        Assert.False(grenade == null);
+        Do("wait 0.2");
+        Assert.True(grenade == null);
     }
 
     [Fact]
@@ -246,6 +257,11 @@ public class GameTests
         Do("click MeleeStop", "click RedoTrig");
         Assert.False(zombie.Melee.activeSelf);
         Assert.Equal(1, Get<ZOMDetection_Script>().Radio);
+        var z = zombie.transform.position.z;
+        Named("Civilian").transform.position = new Vector3(8, 0, 30);
+        Do("wait 0.1");
+        Assert.Equal(1, zombie.State);
+        Assert.True(zombie.transform.position.z > z);
     }
 
     [Fact]

@@ -32,17 +32,18 @@ namespace CompleteProject
 
             // Move the player around the scene.
             Move(h, v);
-            Playeranim.SetFloat("Walking", Mathf.Abs(v));
-            Playeranim.SetFloat("Walking", Mathf.Abs(h));
+            Playeranim.SetFloat("Walking", Mathf.Max(Mathf.Abs(h), Mathf.Abs(v)));
 
             // Turn the player to face the mouse cursor.
             Turning ();
 
-            if (Input.GetMouseButtonDown(0))
+            // The held state, not the press or release edge, as FixedUpdate may not run on the
+            // frame of the edge.
+            if (Input.GetMouseButton(0))
             {
                 Playeranim.SetBool("Fire", true);
             }
-            else if (Input.GetMouseButtonUp(0))
+            else
             {
                 Playeranim.SetBool("Fire", false);
             }

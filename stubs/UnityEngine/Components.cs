@@ -92,7 +92,7 @@ namespace UnityEngine
         static HashSet<int> lastMouseButtons = new HashSet<int>();
 
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key) && !lastKeys.Contains(key);
-        public static bool GetMouseButtonDown(int button) => mouseButtons.Contains(button) && !lastMouseButtons.Contains(button);
+        public static bool GetMouseButton(int button) => mouseButtons.Contains(button);
         public static bool GetMouseButtonUp(int button) => !mouseButtons.Contains(button) && lastMouseButtons.Contains(button);
         public static bool GetButton(string name) => name == "Fire1" && mouseButtons.Contains(0);
         public static float GetAxisRaw(string name) => axes.TryGetValue(name, out var value) ? value : 0;
