@@ -8,7 +8,7 @@ public class GranedeScript : MonoBehaviour
     void Start()
     {
         // Pushes the grenade along world negative forward once, at spawn.
-        GetComponent<Rigidbody>().AddForce(-Vector3.fwd * 600);
+        GetComponent<Rigidbody>().AddForce(-Vector3.forward * 600);
         StartCoroutine(DestroyNade());
     }
 

@@ -11,7 +11,6 @@ namespace UnityEngine
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
         public static Vector3 forward => new Vector3(0, 0, 1);
-        public static Vector3 fwd => forward;
 
         public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
         public Vector3 normalized => magnitude > 0 ? this * (1 / magnitude) : this;
