@@ -17,20 +17,20 @@ public class ZOMDetection_Script : MonoBehaviour
         // Grows 25 units per second; growth stops once Radio passes 100, so the cap can overshoot
         // by one frame's step.
         if(Radio <= 100)
-        Radio += (1 * Time.deltaTime)* 25;
+        Radio += Time.deltaTime * 25;
         SphColl.radius = Radio;
     }
 
     /// <summary>
     /// Any civilian entering the sphere becomes the zombie's target, replacing an earlier one.
     /// </summary>
-    public void OnTriggerEnter(Collider bullet)
+    public void OnTriggerEnter(Collider other)
     {
-        if (bullet.gameObject.tag == "Civilian")
+        if (other.gameObject.tag == "Civilian")
         {
             print("CIVI DETEC STAY");
             ZomActual.GetComponent<ZOMBOII_Script>().TargetAquired = true;
-            ZomActual.GetComponent<ZOMBOII_Script>().TargetObj = bullet.gameObject;
+            ZomActual.GetComponent<ZOMBOII_Script>().TargetObj = other.gameObject;
             ZomActual.GetComponent<ZOMBOII_Script>().State = 1;
         }
     }
