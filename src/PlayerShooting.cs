@@ -12,9 +12,9 @@ public class PlayerShooting : MonoBehaviour
     /// This holds the next time a shot is allowed, not an interval. A shot at 3.0 s sets it to 3.2
     /// s, so at most 5 shots per second.
     /// </summary>
-    float timeBetweenBullets = 0.25f;        // The time between each shot.
+    float nextShotTime = 0.25f;
     float effectsDisplayTime = 0f;           // The proportion of the timeBetweenBullets that the effects will display for.
-    float timer = 0.2f;
+    float timeBetweenBullets = 0.2f;         // The time between each shot.
 
     int level;
     int effectNumber = 0;
@@ -50,10 +50,10 @@ public class PlayerShooting : MonoBehaviour
     {
         // If the Fire1 button is being press and it's time to fire...
 
-        if(Input.GetButton("Fire1") && Time.time > timeBetweenBullets)
+        if(Input.GetButton("Fire1") && Time.time > nextShotTime)
         {
             // Reset the time since last bullet.
-            timeBetweenBullets = Time.time + timer;
+            nextShotTime = Time.time + timeBetweenBullets;
 
             // Shoot the weapon
             Shoot ();
