@@ -8,7 +8,7 @@ public class PlayerLevelUpSystem : MonoBehaviour
 
     GM gameManager;
     public int level;
-    int incrementer = 20;
+    int scoreThreshold = 20;
     // Start is called before the first frame update
     void Start()
     {
@@ -22,10 +22,10 @@ public class PlayerLevelUpSystem : MonoBehaviour
     {
        // The score must equal the threshold exactly. The threshold then doubles, giving 20, 40,
        // 80, 160 and so on.
-       if(GM.gm.score == incrementer)
+       if(GM.gm.score == scoreThreshold)
         {
             playerLevelUpSystem.level++;
-            incrementer += incrementer;
+            scoreThreshold += scoreThreshold;
         }
     }
 }
